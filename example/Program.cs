@@ -77,11 +77,14 @@ public static class Program
         return Frames(frames);
     }
 
+    // Runs the frames, and the first frame of a level that the last one loaded, as a player sees
+    // a scene only once it has run.
     static string Frames(int count)
     {
-        for (int i = 0; i < count && !Application.quitAsked; i++)
+        bool loaded = false;
+        for (int i = 0; (i < count || loaded) && !Application.quitAsked; i++)
         {
-            Engine.Frame();
+            loaded = Engine.Frame();
             Input.down = false;
         }
         Input.held = null;

@@ -39,8 +39,8 @@ namespace UnityEngine
             return objects.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
         }
 
-        // One frame of 0.02 s of scaled time.
-        public static void Frame()
+        // One frame of 0.02 s of scaled time; true when it ended by loading a level.
+        public static bool Frame()
         {
             time += 0.02f * Time.timeScale;
             GUI.drawn.Clear();
@@ -63,12 +63,11 @@ namespace UnityEngine
                 if (t.Item2 == null || objects.Contains(t.Item2.gameObject)) t.Item3();
             }
             foreach (MonoBehaviour b in Scripts()) b.Call("OnGUI");
-            if (next >= 0)
-            {
-                int level = next;
-                next = -1;
-                Load(level);
-            }
+            if (next < 0) return false;
+            int level = next;
+            next = -1;
+            Load(level);
+            return true;
         }
     }
 

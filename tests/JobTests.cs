@@ -17,9 +17,8 @@ public class JobTests
         foreach (string command in commands) Program.Run(command);
     }
 
-    // The car scene, after its first frame.
-    static void Drive(params string[] commands) { Play(new[] { "click PlayBtn", "wait 1" }.Concat(commands).ToArray()); }
-    static void Level2(params string[] commands) { Drive(new[] { "click Next", "wait 1" }.Concat(commands).ToArray()); }
+    static void Drive(params string[] commands) { Play(new[] { "click PlayBtn" }.Concat(commands).ToArray()); }
+    static void Level2(params string[] commands) { Drive(new[] { "click Next" }.Concat(commands).ToArray()); }
 
     static GameObject Find(string name) { return GameObject.Find(name); }
     static CarControl Car { get { return Find("car").GetComponent<CarControl>(); } }
@@ -256,9 +255,9 @@ public class JobTests
             Program.Run("click " + command);
             Assert.True(loading.activeSelf);
             Assert.Equal(level, Application.loadedLevel);
-            Assert.Equal(command == "Home", LastAd == "Interstitial");
+            Assert.Equal(command == "Home", AdsManager.requests.Contains("Interstitial"));
         }
-        Drive("hit coin1 car", "wait 50", "click Replay", "wait 1");
+        Drive("hit coin1 car", "wait 50", "click Replay");
         Assert.Equal(" 0", Find("coin").GetComponent<Text>().text);
         Assert.Equal(0.999, Petrol, 4);
     }
@@ -277,7 +276,6 @@ public class JobTests
         Assert.Equal(1, AudioListener.volume);
         PlayerPrefs.SetString("SoundOn", "False");
         Program.Run("touch 0.93 0.8");
-        Program.Run("wait 1");
         Assert.Equal(0, AudioListener.volume);
         Assert.Equal("False", PlayerPrefs.GetString("SoundOn"));
     }
@@ -311,7 +309,6 @@ public class JobTests
         Program.Run("key Escape");
         Assert.True(GamePlay.isPause);
         Program.Run("touch 0.77 0.8");
-        Program.Run("wait 1");
         Assert.Equal(999.1, GamePlay.playerHealth, 3);
         Program.Run("key Escape");
         Program.Run("touch 0.85 0.55");
@@ -321,7 +318,7 @@ public class JobTests
     [Fact]
     public void GameOverButtonsRestartLevel2OrGoHome()
     {
-        Level2("wait 20", "touch 0.93 0.8", "wait 1");
+        Level2("wait 20", "touch 0.93 0.8");
         Assert.Equal(2, Application.loadedLevel);
         Assert.Equal(999.1, GamePlay.playerHealth, 3);
         Program.Run("touch 0.77 0.8");
