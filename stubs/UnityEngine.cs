@@ -193,7 +193,7 @@ namespace UnityEngine
         public bool useMotor;
     }
 
-    public enum ForceMode { Force, Acceleration }
+    public enum ForceMode { Acceleration }
     public enum KeyCode { Escape }
     public enum AndroidActivityIndicatorStyle { Large }
 
