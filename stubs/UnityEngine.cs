@@ -217,8 +217,8 @@ namespace UnityEngine
         // The signed shortest turn from current to target, in -180..180.
         public static float DeltaAngle(float current, float target)
         {
-            float d = (target - current) % 360 + 360;
-            return d % 360 > 180 ? d % 360 - 360 : d % 360;
+            float d = ((target - current) % 360 + 360) % 360;
+            return d > 180 ? d - 360 : d;
         }
     }
 
