@@ -118,6 +118,8 @@ public class CarControl : MonoBehaviour
 							PE.maxSize=2.4f;
 						}
 
+				} else {
+						h = 0;
 				}
   }
 }

@@ -72,9 +72,10 @@ public class GamePlay : MonoBehaviour {
 			Time.timeScale=1;
 		}
 		
-		// Update still runs while Time.timeScale is 0, so this per-frame drain continues. From
-		// 1000 it reaches zero after about 1112 frames (1000 / 0.9).
-		playerHealth= playerHealth- 0.9f;
+		// Update still runs while Time.timeScale is 0, so the drain stops only through isPause.
+		// From 1000 it reaches zero after about 1112 unpaused frames (1000 / 0.9).
+		if(!isPause)
+			playerHealth= playerHealth- 0.9f;
 		
 	}
 	
@@ -137,7 +138,7 @@ public class GamePlay : MonoBehaviour {
 			DrawPauseDialog();
 		}
 		
-		// Everything below runs on every OnGUI call, whatever the pause or health state.
+		// The score shows in every state; the game-over part below runs once health is gone.
 		guiSkin.customStyles[1].fontSize = 30;
 		
 		GUI.DrawTexture(new Rect(SW *0.027f,SH * 0.16f,SW * 0.15f,SH * 0.1f),scoreText);
@@ -156,6 +157,7 @@ public class GamePlay : MonoBehaviour {
 			}
 		}
 		
+		if(GamePlay.playerHealth <= 0){
 		steer.SetActive (false);
 		
 		checkAdd = false;
@@ -196,6 +198,7 @@ public class GamePlay : MonoBehaviour {
 				audio.PlayOneShot(buttonClick,2);
 			}
 			Application.LoadLevel (0);
+		}
 		}
 	}
 	

@@ -36,12 +36,12 @@ public class MainMenu : MonoBehaviour
     {
 
         // Awake runs on every load of this scene, so sound always starts on whatever value was
-        // saved, and the icons match that.
-        PlayerPrefs.SetInt("sound", 1);
+        // saved (on, the first time), and the icons match that.
+        PlayerPrefs.SetInt("sound", PlayerPrefs.GetInt("sound", 1));
         // The visible icon is the one for the next action: soundOff shows while sound plays.
-        soundOff.SetActive(true);
-        soundOn.SetActive(false);
-        AudioListener.pause = false;
+        soundOff.SetActive(PlayerPrefs.GetInt("sound") == 1);
+        soundOn.SetActive(PlayerPrefs.GetInt("sound") != 1);
+        AudioListener.pause = PlayerPrefs.GetInt("sound") != 1;
     }
     // Update is called once per frame
     void Update()

@@ -269,13 +269,14 @@ public class JobTests
     {
         GamePlay.score = 3;
         Level2();
-        Assert.True(Find("st").activeSelf);
+        Assert.True(Find("st").activeSelf && Find("steer").activeSelf);
         Assert.Equal(0, GamePlay.score);
         Assert.Equal(999.1, GamePlay.playerHealth, 3);
         Assert.Equal("True", PlayerPrefs.GetString("SoundOn"));
         Assert.Equal(1, AudioListener.volume);
         PlayerPrefs.SetString("SoundOn", "False");
-        Program.Run("touch 0.93 0.8");
+        Program.Run("key Escape");
+        Program.Run("touch 0.77 0.8");
         Assert.Equal(0, AudioListener.volume);
         Assert.Equal("False", PlayerPrefs.GetString("SoundOn"));
     }
@@ -291,6 +292,8 @@ public class JobTests
         Program.Run("wait 1");
         Assert.Equal(health - 0.9, GamePlay.playerHealth, 3);
         Assert.True(BarWidth() < width);
+        Assert.Equal(0, PlayerPrefs.GetInt("bestScore"));
+        Program.Run("wait 1110");
         Assert.Equal(7, PlayerPrefs.GetInt("bestScore"));
         GamePlay.score = 4;
         Program.Run("wait 1");
@@ -303,9 +306,12 @@ public class JobTests
         Level2("wait 20", "touch 0.03 0.05");
         Assert.True(GamePlay.isPause);
         Assert.Contains(GUI.drawn, d => d.Item1 == "gamePause");
+        float health = GamePlay.playerHealth;
+        Program.Run("wait 1200");
+        Assert.Contains(GUI.drawn, d => d.Item1 == "gamePause");
         Program.Run("touch 0.93 0.8");
         Assert.False(GamePlay.isPause);
-        Assert.True(GamePlay.playerHealth < 980);
+        Assert.Equal(health, GamePlay.playerHealth);
         Program.Run("key Escape");
         Assert.True(GamePlay.isPause);
         Program.Run("touch 0.77 0.8");
@@ -316,11 +322,19 @@ public class JobTests
     }
 
     [Fact]
-    public void GameOverButtonsRestartLevel2OrGoHome()
+    public void GameOverComesWhenHealthIsGoneAndItsButtonsRestartLevel2OrGoHome()
     {
         Level2("wait 20", "touch 0.93 0.8");
+        Assert.Equal(1, Time.timeScale);
+        Assert.DoesNotContain(GUI.drawn, d => d.Item1 == "gameOver");
+        Assert.True(GamePlay.playerHealth < 990);
+        Program.Run("wait 1100");
+        Assert.Equal(0, Time.timeScale);
+        Assert.Contains(GUI.drawn, d => d.Item1 == "gameOver");
+        Program.Run("touch 0.93 0.8");
         Assert.Equal(2, Application.loadedLevel);
         Assert.Equal(999.1, GamePlay.playerHealth, 3);
+        Program.Run("wait 1111");
         Program.Run("touch 0.77 0.8");
         Assert.Equal(0, Application.loadedLevel);
     }
