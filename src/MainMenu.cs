@@ -37,11 +37,12 @@ public class MainMenu : MonoBehaviour
 
         // Awake runs on every load of this scene, so sound always starts on whatever value was
         // saved (on, the first time), and the icons match that.
-        PlayerPrefs.SetInt("sound", PlayerPrefs.GetInt("sound", 1));
+        int sound = PlayerPrefs.GetInt("sound", 1);
+        PlayerPrefs.SetInt("sound", sound);
         // The visible icon is the one for the next action: soundOff shows while sound plays.
-        soundOff.SetActive(PlayerPrefs.GetInt("sound") == 1);
-        soundOn.SetActive(PlayerPrefs.GetInt("sound") != 1);
-        AudioListener.pause = PlayerPrefs.GetInt("sound") != 1;
+        soundOff.SetActive(sound == 1);
+        soundOn.SetActive(sound != 1);
+        AudioListener.pause = sound != 1;
     }
     // Update is called once per frame
     void Update()
