@@ -33,10 +33,10 @@ public class CarControl : MonoBehaviour
 		addchal = true;
 		Time.timeScale = 1;
 		
-				Vector3 centerofMasss = rigidbody.centerOfMass;
+				Vector3 centerOfMass = rigidbody.centerOfMass;
 				// Lowering the centre of mass by one unit makes the car harder to tip.
-				centerofMasss.y = centerofMasss.y - 1;
-				rigidbody.centerOfMass = centerofMasss;
+				centerOfMass.y = centerOfMass.y - 1;
+				rigidbody.centerOfMass = centerOfMass;
 	}
 	
 	// Update is called once per frame
