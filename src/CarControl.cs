@@ -75,9 +75,9 @@ public class CarControl : MonoBehaviour
 
 
 				motor.targetVelocity =-h * 4000;
-				LeftWheel.hingeJoint.useMotor = (h == 0) ? false : true;
+				LeftWheel.hingeJoint.useMotor = h != 0;
 				LeftWheel.hingeJoint.motor = motor;
-				RightWheel.hingeJoint.useMotor = (h == 0) ? false : true;
+				RightWheel.hingeJoint.useMotor = h != 0;
 
 				RightWheel.hingeJoint.motor = motor;
 				rigidbody.AddRelativeTorque (0,0,-h * 3000);
